@@ -1,0 +1,7 @@
+using Milestone.Business;
+namespace MilestoneBackupCommon.Business
+{
+    public class CommandProcessCommon : CommandProcessCommonBase
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Milestone.Business;
+
+namespace MilestoneBackupCommon.Business
+{
+    public class ControlProcessCommon : ControlProcessCommonBase
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace MilestoneBackupCommon.Business
+{
+    public class StaticDataCommon
+    {
+        public static bool ErrorFlg { get; set; }
+    }
+}
