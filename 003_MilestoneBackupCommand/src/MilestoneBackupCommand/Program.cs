@@ -16,8 +16,8 @@ namespace MilestoneBackupCommand
                 Business.StartUp sutp = new StartUp();
                 sutp.CommandProsess();
                 EnvironmentalGetOrSetting environmentalGetOrSetting = new EnvironmentalGetOrSetting();
-                environmentalGetOrSetting.setSetupDataExdcutionFlg(true);
                 environmentalGetOrSetting.getSetupData();
+                environmentalGetOrSetting.setSetupDataExdcutionFlg(true);
                 MakeBackupFolderList makeBackupFolderList = new MakeBackupFolderList();
                 makeBackupFolderList.environmentalGetOrSetting = environmentalGetOrSetting;
                 makeBackupFolderList.CommandProsess();

@@ -244,6 +244,8 @@ namespace MilestoneBackupCommon.Common
                 string sPathName = Path.GetDirectoryName(PathName);
                 if (!string.IsNullOrEmpty(sPathName) && sPathName.Substring(0, 1) == @"\") {
                     sPathName = sPathName.Substring(2);
+                } else if (!string.IsNullOrEmpty(sPathName) && sPathName.Substring(0, 1) == "/") {
+                    sPathName = sPathName.Substring(1).Replace("/", @"\");
                 } else {
                     sPathName = sPathName.Substring(0, 1) + @"\" + sPathName.Substring(3);
                 }
