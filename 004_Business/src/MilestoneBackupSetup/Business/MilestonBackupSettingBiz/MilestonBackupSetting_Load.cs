@@ -240,9 +240,10 @@ namespace MilestoneBackupSetup.Business.MilestonBackupSettingBiz
                 MilestoneBackupSetup.Business.Common.SpreadOperation spreadOperation = new MilestoneBackupSetup.Business.Common.SpreadOperation();
                 spreadOperation.TargetSpread = processForm.spdBackupTarget;
 
-                if (System.IO.File.Exists(environmentalGetOrSetting.targetFolderFileListFileName))
+                string targetListFile = new Milestone.Utility.SystemUtil().GetExePath() + "\\" + environmentalGetOrSetting.targetFolderFileListFileName;
+                if (System.IO.File.Exists(targetListFile))
                 {
-                    fileUtil.OpenTxtFile(environmentalGetOrSetting.targetFolderFileListFileName, "R", System.Text.Encoding.UTF8);
+                    fileUtil.OpenTxtFile(targetListFile, "R", System.Text.Encoding.UTF8);
 
                     // 全行（文字列配列）を取得
                     System.Collections.Generic.List<string> lines = fileUtil.ReadLine();
