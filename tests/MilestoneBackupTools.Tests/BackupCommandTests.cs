@@ -159,11 +159,29 @@ namespace MilestoneBackupTools.Tests
                 // Program.Main: 処理中にエラーがあればエラーログを添付してメール送信
                 new SendMail().SendErrorMail();
                 string mail = smtp.WaitForMessage();
+                // ユーザIDとパスワードはSTARTTLSで暗号化した後に送る（サーバはその前の認証と送信を拒否）
+                Assert.Contains("AUTH user", mail);
                 Assert.Contains("To: admin@backup-test.example", mail);
                 Assert.Contains(single, SmtpTestServer.Attachment(mail));
                 Assert.False(File.Exists(Path.Combine(ExeDir, "ErrorLog.txt")));
                 Assert.Single(Directory.GetFiles(Path.Combine(ExeDir, "ERROR_LOG"), "ErrorLog.txt_*.txt"));
             }
+        }
+
+        [Fact]
+        public void MissingTargetFileIsRecordedAndBackupGoesOn()
+        {
+            // 対象リストにあるが存在しないファイルは、エラーフォルダへも複写できない
+            string missing = Path.Combine(Work, "missing.txt");
+            File.WriteAllLines(Path.Combine(ExeDir, "BackupTarget.txt"), new[] { "F\t" + missing, "D\t" + source });
+            Setting.SetIni(SECTION, CommonConst.BACKUP_MODE, "1");
+            RunBackup("01:00");
+
+            string errorFolder = Path.Combine(machineFolder, Generation("01:00"), "#### Error_File #####", "Error_File_00000000");
+            Assert.Contains("Error File : " + missing, File.ReadAllText(Path.Combine(errorFolder, "Error_File_Info.txt")));
+            Assert.Equal("b1", File.ReadAllText(Copied("01:00", source + "/sub/b.txt")));
+            Assert.True(StaticDataCommon.ErrorFlg);
+            Assert.Contains(missing, File.ReadAllText(Path.Combine(ExeDir, "ErrorLog.txt")));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -9,13 +10,14 @@ using System.Threading;
 namespace MilestoneBackupTools.Tests
 {
     /// <summary>
-    /// テスト用SMTPサーバ: python3 の smtpd DebuggingServer を 127.0.0.1 の空きポートで起動し、受信したメールを標準出力から受け取ります
+    /// テスト用SMTPサーバ: SmtpTestServer.py（aiosmtpd、STARTTLS必須）を 127.0.0.1 の空きポートで起動し、受信したメールを標準出力から受け取ります
     /// </summary>
     public sealed class SmtpTestServer : IDisposable
     {
         public readonly int Port;
         private readonly Process process;
         private readonly StringBuilder output = new StringBuilder();
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "smtp-" + Guid.NewGuid().ToString("N"));
 
         public SmtpTestServer()
         {
@@ -23,7 +25,11 @@ namespace MilestoneBackupTools.Tests
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            ProcessStartInfo info = new ProcessStartInfo("python3", "-u -m smtpd -n -c DebuggingServer 127.0.0.1:" + Port);
+            Directory.CreateDirectory(folder);
+            // このサーバの自己署名証明書だけを受け入れる
+            ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => certificate.Subject == "CN=SmtpTestServer";
+            string script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SmtpTestServer.py");
+            ProcessStartInfo info = new ProcessStartInfo("/usr/bin/python3", "-u \"" + script + "\" " + Port + " \"" + folder + "\"");
             info.UseShellExecute = false;
             info.RedirectStandardOutput = true;
             info.RedirectStandardError = true;
@@ -76,11 +82,11 @@ namespace MilestoneBackupTools.Tests
         public static string Attachment(string message)
         {
             string[] lines = message.Split('\n').Select(line => line.Trim()).ToArray();
-            int i = Array.IndexOf(lines, "b''", Array.FindIndex(lines, line => line.Contains("content-disposition: attachment"))) + 1;
+            int i = Array.IndexOf(lines, "", Array.FindIndex(lines, line => line.Contains("content-disposition: attachment"))) + 1;
             StringBuilder base64 = new StringBuilder();
-            for (; lines[i] != "b''"; i++)
+            for (; lines[i] != ""; i++)
             {
-                base64.Append(lines[i].Substring(2, lines[i].Length - 3));
+                base64.Append(lines[i]);
             }
             return Encoding.UTF8.GetString(Convert.FromBase64String(base64.ToString()));
         }
@@ -89,6 +95,8 @@ namespace MilestoneBackupTools.Tests
         {
             process.Kill();
             process.Dispose();
+            ServicePointManager.ServerCertificateValidationCallback = null;
+            Directory.Delete(folder, true);
         }
     }
 }

@@ -116,7 +116,7 @@ namespace MilestoneBackupCommon.Common
                 sc.Host = smtpServer;
                 sc.Port = int.Parse(smtpPort);
                 sc.Credentials = new NetworkCredential(userID, passWord);
-                sc.EnableSsl = false;
+                sc.EnableSsl = true;
                 sc.Send(msg);
                 msg.Dispose();
                 sc.Dispose();

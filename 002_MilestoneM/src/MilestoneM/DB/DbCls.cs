@@ -434,7 +434,7 @@ namespace Milestone.DB
                     {
                         oleDbCommand = null;
                     }
-                    oleDbCommand = new OleDbCommand(sqlStr, oleDbConnection);
+                    oleDbCommand = new OleDbCommand(sqlStr, oleDbConnection, oleDbTransaction);
 
                     //dataReaderを閉じる
                     if (oleDbDataReader != null)
@@ -463,7 +463,7 @@ namespace Milestone.DB
                     {
                         sqlCommand = null;
                     }
-                    sqlCommand = new SqlCommand(sqlStr, sqlConnection);
+                    sqlCommand = new SqlCommand(sqlStr, sqlConnection, sqlTransaction);
 
                     //dataReaderを閉じる
                     if (sqlDataReader != null)

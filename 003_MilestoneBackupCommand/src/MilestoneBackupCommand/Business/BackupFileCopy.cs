@@ -176,7 +176,14 @@ namespace MilestoneBackupCommand.Business
                             fileUtil.CloseTxtFile();
 
 
-                            System.IO.File.Copy(copyFileInfo[1], errorBackupPath + @"\" + Path.GetFileName(copyFileInfo[1]), true);
+                            try
+                            {
+                                System.IO.File.Copy(copyFileInfo[1], errorBackupPath + @"\" + Path.GetFileName(copyFileInfo[1]), true);
+                            }
+                            catch
+                            {
+                                // 複写元が存在しない、または使用中のときは、エラーの記録のみ行い次のファイルへ進む
+                            }
                             errorFileCount += 1;
 
                             ex.Source = errorBackupFile;
