@@ -37,8 +37,8 @@ namespace MilestoneBackupCommand
                 environmentalGetOrSetting.setSetupDataExdcutionFlg(false);
                 if (StaticDataCommon.ErrorFlg)
                 {
-                    EventlogUtil eventlogUtil3 = new EventlogUtil();
-                    eventlogUtil3.setInfomationEventLog("MilestoneBackupCommand", "バックアップコマンドは正常に終了しましたが、処理中にエラーが発生しました。");
+                    EventlogUtil eventlogUtil = new EventlogUtil();
+                    eventlogUtil.setInfomationEventLog("MilestoneBackupCommand", "バックアップコマンドは正常に終了しましたが、処理中にエラーが発生しました。");
                     SendMail sendMail = new SendMail();
                     sendMail.SendErrorMail();
                 }
@@ -54,8 +54,8 @@ namespace MilestoneBackupCommand
             }
             catch(System.Exception ex)
             {
-                EventlogUtil eventlogUtil2 = new EventlogUtil();
-                eventlogUtil2.setErrorEventLog("MilestoneBackupCommand", "メッセージ : " + ex.Message + "\r\n" + ex.StackTrace);
+                EventlogUtil eventlogUtil = new EventlogUtil();
+                eventlogUtil.setErrorEventLog("MilestoneBackupCommand", "メッセージ : " + ex.Message + "\r\n" + ex.StackTrace);
 
                 EnvironmentalGetOrSetting environmentalGetOrSetting = new EnvironmentalGetOrSetting();
                 environmentalGetOrSetting.getSetupData();

@@ -54,8 +54,8 @@ namespace MilestoneBackupCommand.Business
                     businessCommon.ErrorMsg = "バックアップモードが設定されていない、または、不正な値です。(BACKUP_MODE = " + environmentalGetOrSetting.backupMode + ")";
                     businessCommon.MakeErrorFile();
                     StaticDataCommon.ErrorFlg = true;
-                    EventlogUtil eventlogUtil2 = new EventlogUtil();
-                    eventlogUtil2.setErrorEventLog("MilestoneBackupCommand", "バックアップモードが設定されていない、または、不正な値です。(BACKUP_MODE = " + environmentalGetOrSetting.backupMode + ")");
+                    EventlogUtil eventlogUtil = new EventlogUtil();
+                    eventlogUtil.setErrorEventLog("MilestoneBackupCommand", "バックアップモードが設定されていない、または、不正な値です。(BACKUP_MODE = " + environmentalGetOrSetting.backupMode + ")");
                     System.Environment.Exit(-1);
                 }
                 else

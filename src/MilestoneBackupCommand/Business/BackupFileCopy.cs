@@ -20,7 +20,7 @@ namespace MilestoneBackupCommand.Business
         {
             try
             {
-                this.StartBackupFielCopy();
+                this.StartBackupFileCopy();
             }
             catch(Exception ex)
             {
@@ -28,7 +28,7 @@ namespace MilestoneBackupCommand.Business
             }
         }
 
-        private void StartBackupFielCopy()
+        private void StartBackupFileCopy()
         {
             try
             {

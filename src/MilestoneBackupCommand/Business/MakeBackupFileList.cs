@@ -60,8 +60,8 @@ namespace MilestoneBackupCommand.Business
                     StaticDataCommon.ErrorFlg = true;
                     businessCommon.ErrorMsg = "バックアップ先フォルダが設定されていません。";
                     businessCommon.MakeErrorFile();
-                    EventlogUtil eventlogUtil3 = new EventlogUtil();
-                    eventlogUtil3.setErrorEventLog("MilestoneBackupCommand", "バックアップ先フォルダが設定されていません。");
+                    EventlogUtil eventlogUtil = new EventlogUtil();
+                    eventlogUtil.setErrorEventLog("MilestoneBackupCommand", "バックアップ先フォルダが設定されていません。");
 
                     System.Environment.Exit(-1);
                 }
@@ -73,8 +73,8 @@ namespace MilestoneBackupCommand.Business
                     }
                     catch(Exception ex)
                     {
-                        EventlogUtil eventlogUtil2 = new EventlogUtil();
-                        eventlogUtil2.setErrorEventLog("MilestoneBackupCommand", "メッセージ" + ex.Message + "\r\n" + ex.StackTrace + "\r\n" + "バックアップフォルダの作成に失敗しました。");
+                        EventlogUtil eventlogUtil = new EventlogUtil();
+                        eventlogUtil.setErrorEventLog("MilestoneBackupCommand", "メッセージ" + ex.Message + "\r\n" + ex.StackTrace + "\r\n" + "バックアップフォルダの作成に失敗しました。");
                         throw ex;
                     }
                 }

@@ -48,8 +48,8 @@ namespace MilestoneBackupCommand.Business
                     StaticDataCommon.ErrorFlg = true;
                     businessCommon.ErrorMsg = "バックアップ対象リストファイルが存在しないか、ファイル名が設定ファイルに設定されていません。";
                     businessCommon.MakeErrorFile();
-                    EventlogUtil eventlogUtil3 = new EventlogUtil();
-                    eventlogUtil3.setErrorEventLog("MilestoneBackupCommand", "バックアップ対象リストファイルが存在しないか、ファイル名が設定ファイルに設定されていません。");
+                    EventlogUtil eventlogUtil = new EventlogUtil();
+                    eventlogUtil.setErrorEventLog("MilestoneBackupCommand", "バックアップ対象リストファイルが存在しないか、ファイル名が設定ファイルに設定されていません。");
 
                     System.Environment.Exit(-1);
                 }

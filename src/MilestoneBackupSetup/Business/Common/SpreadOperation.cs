@@ -24,14 +24,14 @@ namespace MilestoneBackupSetup.Business.Common
             {
                 TargetSpread.ActiveSheet.Cells[row, 0].Text = value;
 
-                FarPoint.Win.Spread.CellType.ButtonCellType buttonCellType1 = new ButtonCellType();
-                buttonCellType1.Text = "設定";
-                TargetSpread.ActiveSheet.Cells[row, 1].CellType = buttonCellType1;
+                FarPoint.Win.Spread.CellType.ButtonCellType settingButtonCellType = new ButtonCellType();
+                settingButtonCellType.Text = "設定";
+                TargetSpread.ActiveSheet.Cells[row, 1].CellType = settingButtonCellType;
 
 
-                FarPoint.Win.Spread.CellType.ButtonCellType buttonCellType2 = new ButtonCellType();
-                buttonCellType2.Text = "削除";
-                TargetSpread.ActiveSheet.Cells[row, 2].CellType = buttonCellType2;
+                FarPoint.Win.Spread.CellType.ButtonCellType deleteButtonCellType = new ButtonCellType();
+                deleteButtonCellType.Text = "削除";
+                TargetSpread.ActiveSheet.Cells[row, 2].CellType = deleteButtonCellType;
 
 
 
