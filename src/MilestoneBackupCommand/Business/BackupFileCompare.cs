@@ -37,12 +37,8 @@ namespace MilestoneBackupCommand.Business
         {
             try
             {
-                SystemUtil systemUtil = new SystemUtil();
                 BusinessCommon businessCommon = new BusinessCommon();
                 MakeBackupCommandFolderAndFiles makeBackupCommandFolderAndFiles = new MakeBackupCommandFolderAndFiles();
-
-                // 作成フォルダ取得
-                string backupFolder = makeBackupCommandFolderAndFiles.GetBackupFolder();
 
                 // 前回作成フォルダ取得
                 string mostOldBackupFolder = makeBackupCommandFolderAndFiles.GetMostOldBackupFolder();
@@ -103,8 +99,7 @@ namespace MilestoneBackupCommand.Business
                         FileUtil fileUtil = new FileUtil();
                         fileUtil.OpenTxtFile(backupFileCompareFileName, "R", System.Text.Encoding.UTF8);
 
-                        List<string> compareFileList = new List<string>();
-                        compareFileList = fileUtil.ReadLine();
+                        List<string> compareFileList = fileUtil.ReadLine();
 
                         Hashtable compareHashTable = new Hashtable();
                         foreach (string compare in compareFileList)

@@ -45,8 +45,6 @@ namespace MilestoneBackupCommand.Business
         {
             try
             {
-                SystemUtil systemUtil = new SystemUtil();
-                IniFileUtil iniFileUtil = new IniFileUtil();
                 FileUtil fileUtil = new FileUtil();
                 BusinessCommon businessCommon = new BusinessCommon();
 
@@ -92,12 +90,12 @@ namespace MilestoneBackupCommand.Business
                 List<string> firstFileAdd=new List<string>();
                 for (int i = 0; i < FileList.Count; i++)
                 {
-                    string[] fileFolderData = FileList[i].ToString().Split(char.Parse("\t"));
+                    string[] fileFolderData = FileList[i].Split(char.Parse("\t"));
                     try
                     {
                         if (fileFolderData[0] == "D")
                         {
-                            string[] files = fileUtil.GetFilesMostDeep(fileFolderData[1].ToString(), "*.*");
+                            string[] files = fileUtil.GetFilesMostDeep(fileFolderData[1], "*.*");
 
                             foreach (string file in files)
                             {
@@ -112,7 +110,7 @@ namespace MilestoneBackupCommand.Business
                                     }
                                     catch (System.Exception ex)
                                     {
-                                        ex.Source = fileFolderData[1].ToString();
+                                        ex.Source = fileFolderData[1];
                                         businessCommon = new BusinessCommon();
                                         businessCommon.ErrorExp = ex;
                                         businessCommon.MakeErrorFile();
@@ -134,7 +132,7 @@ namespace MilestoneBackupCommand.Business
                     }
                     catch (System.Exception ex)
                     {
-                        ex.Source = fileFolderData[1].ToString();
+                        ex.Source = fileFolderData[1];
                         businessCommon = new BusinessCommon();
                         businessCommon.ErrorExp = ex;
                         businessCommon.MakeErrorFile();
@@ -147,12 +145,12 @@ namespace MilestoneBackupCommand.Business
                 List<string> secondFolderAdd = new List<string>();
                 for (int i = 0; i < FileList.Count; i++)
                 {
-                    string[] fileFolderData = FileList[i].ToString().Split(char.Parse("\t"));
+                    string[] fileFolderData = FileList[i].Split(char.Parse("\t"));
                     try
                     {
                         if (fileFolderData[0] == "D")
                         {
-                            string[] folders = fileUtil.GetFoldersMostDeep(fileFolderData[1].ToString(), "*.*");
+                            string[] folders = fileUtil.GetFoldersMostDeep(fileFolderData[1], "*.*");
 
                             foreach (string folder in folders)
                             {
@@ -178,7 +176,7 @@ namespace MilestoneBackupCommand.Business
                                 }
                                 catch (System.Exception ex)
                                 {
-                                    ex.Source = fileFolderData[1].ToString();
+                                    ex.Source = fileFolderData[1];
                                     businessCommon = new BusinessCommon();
                                     businessCommon.ErrorExp = ex;
                                     businessCommon.MakeErrorFile();
@@ -189,7 +187,7 @@ namespace MilestoneBackupCommand.Business
                     }
                     catch (System.Exception ex)
                     {
-                        ex.Source = fileFolderData[1].ToString();
+                        ex.Source = fileFolderData[1];
 
                         businessCommon = new BusinessCommon();
                         businessCommon.ErrorExp = ex;

@@ -38,7 +38,6 @@ namespace MilestoneBackupCommand.Business
             try
             {
                 SystemUtil systemUtil = new SystemUtil();
-                IniFileUtil iniFileUtil = new IniFileUtil();
                 BusinessCommon businessCommon = new BusinessCommon();
 
                 string targetFolderFileListFileName = systemUtil.GetExePath() + @"\" + environmentalGetOrSetting.targetFolderFileListFileName;

@@ -162,7 +162,7 @@ namespace MilestoneBackupCommon.Common
                 iniFileUtil.SetIni(CommonConst.ENVIRONMENT_STTEING_SECTION, CommonConst.BACKUP_FOLDER, this.backupFolder);
                 iniFileUtil.SetIni(CommonConst.ENVIRONMENT_STTEING_SECTION, CommonConst.BACKUP_FOLDER_UNC, this.backupFolderUNC);
                 iniFileUtil.SetIni(CommonConst.ENVIRONMENT_STTEING_SECTION, CommonConst.NUMBER_OF_GENERATIONS, this.numberOfGenerations);
-                iniFileUtil.SetIni(CommonConst.ENVIRONMENT_STTEING_SECTION, CommonConst.BACKUP_MODE, this.backupMode.ToString());
+                iniFileUtil.SetIni(CommonConst.ENVIRONMENT_STTEING_SECTION, CommonConst.BACKUP_MODE, this.backupMode);
                 iniFileUtil.SetIni(CommonConst.ENVIRONMENT_STTEING_SECTION, CommonConst.NEXT_EXECUTION_DATE, nextExecutionDate);
                 iniFileUtil.SetIni(CommonConst.ENVIRONMENT_STTEING_SECTION, CommonConst.SHUTDOWN_ON, this.shutDownOn);
 
@@ -185,7 +185,7 @@ namespace MilestoneBackupCommon.Common
                 string wkshutdown = iniFileUtil.GetIni(CommonConst.ENVIRONMENT_STTEING_SECTION, CommonConst.SHUTDOWN_ON);
                 if (wkshutdown == "1")
                 {
-                    System.Diagnostics.Process proc = System.Diagnostics.Process.Start("shutdown", "-s -t 0");
+                    System.Diagnostics.Process.Start("shutdown", "-s -t 0");
                 }
 
             }

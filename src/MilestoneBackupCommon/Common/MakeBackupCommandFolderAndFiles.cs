@@ -51,8 +51,6 @@ namespace MilestoneBackupCommon.Common
         /// </summary>
         /// <returns></returns>
         public string GetBackupFileListName(string backupDateTime) {
-            SystemUtil systemUtil = new SystemUtil();
-            IniFileUtil iniFileUtil = new IniFileUtil();
             MakeBackupCommandFolderAndFiles makeBackupCommandFolderAndFiles = new MakeBackupCommandFolderAndFiles();
             makeBackupCommandFolderAndFiles.environmentalGetOrSetting = this.environmentalGetOrSetting;
 

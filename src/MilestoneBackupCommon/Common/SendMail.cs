@@ -26,7 +26,6 @@ namespace MilestoneBackupCommon.Common
         /// </summary>
         public void SendErrorMail()
         {
-            bool[] flg = new bool[2];
             MailMessage msg = new MailMessage();
             SmtpClient sc = new SmtpClient();
             try
@@ -65,7 +64,7 @@ namespace MilestoneBackupCommon.Common
                     {
                         System.IO.Directory.CreateDirectory(errorFolder);
                     }
-                    catch(Exception exc)
+                    catch(Exception)
                     {
                         errorFolder = systemUtil.GetExePath();
                     }

@@ -146,8 +146,6 @@ namespace MilestoneBackupSetup.Business.MilestonBackupSettingBiz
                 processForm.txtUserID.Text = environmentalGetOrSetting.userID;
 
 
-                Milestone.Utility.SystemUtil su = new Milestone.Utility.SystemUtil();
-                
                 processForm.txtPassword.Text = environmentalGetOrSetting.passWord;
 
 
