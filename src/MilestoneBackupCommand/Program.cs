@@ -50,7 +50,7 @@ namespace MilestoneBackupCommand
 
 
                 environmentalGetOrSetting.shutdown();
-                System.Environment.Exit(0);
+                System.Environment.Exit(CommonConst.BACKUP_COMMNAND_RETURN_CODE_SUCCESS);
             }
             catch(System.Exception ex)
             {
@@ -67,7 +67,7 @@ namespace MilestoneBackupCommand
 
                 SendMail sendMail = new SendMail();
                 sendMail.SendErrorMail();
-                System.Environment.Exit(-1);
+                System.Environment.Exit(CommonConst.BACKUP_COMMNAND_RETURN_CODE_ERROR);
             }
         }
     }

@@ -52,7 +52,7 @@ namespace MilestoneBackupCommand.Business
                     StaticDataCommon.ErrorFlg = true;
                     EventlogUtil eventlogUtil = new EventlogUtil();
                     eventlogUtil.setErrorEventLog("MilestoneBackupCommand", "バックアップモードが設定されていない、または、不正な値です。(BACKUP_MODE = " + environmentalGetOrSetting.backupMode + ")");
-                    System.Environment.Exit(-1);
+                    System.Environment.Exit(CommonConst.BACKUP_COMMNAND_RETURN_CODE_ERROR);
                 }
                 else
                 {
@@ -64,7 +64,7 @@ namespace MilestoneBackupCommand.Business
                         StaticDataCommon.ErrorFlg = true;
                         EventlogUtil eventlogUtil = new EventlogUtil();
                         eventlogUtil.setErrorEventLog("MilestoneBackupCommand", "バックアップモードが設定されていない、または、不正な値です。(BACKUP_MODE = " + environmentalGetOrSetting.backupMode + ")");
-                        System.Environment.Exit(-1);
+                        System.Environment.Exit(CommonConst.BACKUP_COMMNAND_RETURN_CODE_ERROR);
                     }
                 }
 

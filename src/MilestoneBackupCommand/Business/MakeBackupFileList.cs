@@ -61,7 +61,7 @@ namespace MilestoneBackupCommand.Business
                     EventlogUtil eventlogUtil = new EventlogUtil();
                     eventlogUtil.setErrorEventLog("MilestoneBackupCommand", "バックアップ先フォルダが設定されていません。");
 
-                    System.Environment.Exit(-1);
+                    System.Environment.Exit(CommonConst.BACKUP_COMMNAND_RETURN_CODE_ERROR);
                 }
                 if (!Directory.Exists(backupFolder))
                 {

@@ -50,7 +50,7 @@ namespace MilestoneBackupCommand.Business
                     EventlogUtil eventlogUtil = new EventlogUtil();
                     eventlogUtil.setErrorEventLog("MilestoneBackupCommand", "バックアップ対象リストファイルが存在しないか、ファイル名が設定ファイルに設定されていません。");
 
-                    System.Environment.Exit(-1);
+                    System.Environment.Exit(CommonConst.BACKUP_COMMNAND_RETURN_CODE_ERROR);
                 }
 
                 var fileUtil = new FileUtil();
