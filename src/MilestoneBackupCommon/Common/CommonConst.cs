@@ -80,7 +80,7 @@ namespace MilestoneBackupCommon.Common
         //プロダクトキー格納レジストリ暗号化文字列
         public const string REGISTRY_KEY_STR_VALUE = "REGISTRY_ENCRYPTION_KEY_PLACEHOLDER";
 
-        //エラーファイル対応追加
+        //エラーファイル
         public const string ERROR_FILE_FOLDER = "#### " + "Error_File" + " #####\\" + "Error_File_";
         public const string ERROR_FILE_INFO = "Error_File_Info.txt" ;
     }
