@@ -163,6 +163,15 @@ namespace MilestoneBackupTools.Tests
             Assert.Equal(new SystemUtil().StringEncode("pw"), Setting.GetIni(CommonConst.MAIL, CommonConst.PASSWORD));
             Assert.NotEqual("pw", Setting.GetIni(CommonConst.MAIL, CommonConst.PASSWORD));
             Assert.Equal(DateTime.Now.AddDays(1).ToShortDateString() + " 05:30", Setting.GetIni(SECTION, CommonConst.NEXT_EXECUTION_DATE));
+
+            // 存在しないパスの行があれば警告し、設定も対象リストも書き込まない
+            settingText = File.ReadAllText(Setting.iniFileName);
+            form.cmbBackupTimeH.SelectedIndex = 6;
+            form.spdBackupTarget[0, 0].Value = Path.Combine(Work, "gone");
+            Raise(form.btnSetting, "OnClick", EventArgs.Empty);
+            Assert.Equal(MessageConst.W_BACKUP_SETTING_003, messages.Last());
+            Assert.Equal(settingText, File.ReadAllText(Setting.iniFileName));
+            Assert.Equal(new[] { "D\t" + folder, "F\t" + file }, File.ReadAllLines(targetList));
         }
 
         [Fact]

@@ -92,6 +92,18 @@ namespace MilestoneBackupSetup.Business.MilestonBackupSettingBiz
                     }
                 }
 
+                //バックアップ対象は、設定を書き込む前に全行がフォルダーかファイルかを確認
+                for (int i = 0; i < processForm.spdBackupTarget_Sheet1.Rows.Count - 1; i++)
+                {
+                    string targetPath = processForm.spdBackupTarget_Sheet1.Cells[i, 0].Text;
+                    if (!Directory.Exists(targetPath) && !File.Exists(targetPath))
+                    {
+                        Milestone.Dialog.DialogMessage.ShowWarningMessage("指定したパスがフォルダー、または、ファイルではありません。", "", "MilestoneBackupSetting");
+                        base.controlFlg = false; //後続の処理を行わない
+                        return;
+                    }
+                }
+
 
             }
             catch (Exception ex)
