@@ -104,6 +104,7 @@ namespace MilestoneBackupTools.Tests
         public void DifferentialBackupRotatesOldestGenerationAndCopiesOnlyChanges()
         {
             Setting.SetIni(SECTION, CommonConst.NUMBER_OF_GENERATIONS, "2");
+            Setting.SetIni(SECTION, CommonConst.EXECUTION_INTERVAL, "7");
             RunBackup("01:00");
             RunBackup("02:00");
             string a = source + "/a.txt";
@@ -134,6 +135,9 @@ namespace MilestoneBackupTools.Tests
             RunBackup("04:00");
             Assert.True(StaticDataCommon.ErrorFlg);
             Assert.Contains(MessageConst.W_BACKUP_COMMAND_001, File.ReadAllText(Path.Combine(ExeDir, "ErrorLog.txt")));
+
+            // 次回実行日は実行間隔の日数後
+            Assert.Equal(DateTime.Now.AddDays(7).ToString("yyyy/MM/dd") + " 04:00", Setting.GetIni(SECTION, CommonConst.NEXT_EXECUTION_DATE));
         }
 
         [Fact]
@@ -165,6 +169,12 @@ namespace MilestoneBackupTools.Tests
                 Assert.Contains(single, SmtpTestServer.Attachment(mail));
                 Assert.False(File.Exists(Path.Combine(ExeDir, "ErrorLog.txt")));
                 Assert.Single(Directory.GetFiles(Path.Combine(ExeDir, "ERROR_LOG"), "ErrorLog.txt_*.txt"));
+
+                // 同じ分のうちに次のエラー通知があっても、エラーログを退避してメール送信
+                Thread.Sleep(1000);
+                MakeFile(Path.Combine(ExeDir, "ErrorLog.txt"), "second");
+                new SendMail().SendErrorMail();
+                Assert.Equal(2, Directory.GetFiles(Path.Combine(ExeDir, "ERROR_LOG"), "ErrorLog.txt_*.txt").Length);
             }
         }
 

@@ -143,8 +143,8 @@ namespace MilestoneBackupCommon.Common
             try {
                 String wkNextExecutionDate;
                 DateTime wkDateTime = DateTime.Now;
-                //日時を1日進める
-                wkDateTime = wkDateTime.AddDays(1);
+                //日時を実行間隔の日数進める
+                wkDateTime = wkDateTime.AddDays(this.executionInterval);
                 wkNextExecutionDate = wkDateTime.ToString("yyyy/MM/dd") + " " + iniFileUtil.GetIni(CommonConst.ENVIRONMENT_STTEING_SECTION, CommonConst.EXECUTION_TIME);
                 iniFileUtil.SetIni(CommonConst.ENVIRONMENT_STTEING_SECTION, CommonConst.NEXT_EXECUTION_DATE, wkNextExecutionDate);
             } catch (Exception exc) {

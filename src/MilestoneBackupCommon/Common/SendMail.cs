@@ -26,8 +26,8 @@ namespace MilestoneBackupCommon.Common
         /// </summary>
         public void SendErrorMail()
         {
-            MailMessage msg = new MailMessage();
-            SmtpClient sc = new SmtpClient();
+            MailMessage msg = null;
+            SmtpClient sc = null;
             try
             {
                 FileUtil fileUtil = new FileUtil();
@@ -83,7 +83,7 @@ namespace MilestoneBackupCommon.Common
                 {
                     if (!string.IsNullOrEmpty(errorLogFile))
                     {
-                        fileName = errorFolder + @"\" + errorLogFile + @"_" + System.DateTime.Now.ToShortDateString().Replace("/", "") + @"_" + System.DateTime.Now.ToShortTimeString().Replace(":", "") + @".txt"; ;
+                        fileName = errorFolder + @"\" + errorLogFile + @"_" + System.DateTime.Now.ToShortDateString().Replace("/", "") + @"_" + System.DateTime.Now.ToLongTimeString().Replace(":", "") + @".txt"; ;
                         System.IO.File.Move(systemUtil.GetExePath() + @"\" + errorLogFile, fileName);
                     }
                 }
@@ -126,8 +126,8 @@ namespace MilestoneBackupCommon.Common
             }
             catch (Exception exc)
             {
-                msg.Dispose();
-                sc.Dispose();
+                msg?.Dispose();
+                sc?.Dispose();
                 throw exc;
             }
         }
