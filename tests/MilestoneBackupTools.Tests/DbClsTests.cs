@@ -52,6 +52,8 @@ namespace MilestoneBackupTools.Tests
             {
                 DbCls.DbClose();
             }
+            // 閉じた後にもう一度閉じても例外にしない
+            DbCls.DbClose();
             Assert.Equal(0, DbCls.OpenStatus());
         }
     }

@@ -165,7 +165,7 @@ namespace Milestone.DB
             /* Access */
             if (DatabaseType == "0" || string.IsNullOrEmpty(DatabaseType))
             {
-                if (oleDbConnection.State == ConnectionState.Open)
+                if (oleDbConnection != null && oleDbConnection.State == ConnectionState.Open)
                 {
                     oleDbConnection.Close();
                 }
@@ -197,7 +197,7 @@ namespace Milestone.DB
             /* SQLServer */
             if (DatabaseType == "1")
             {
-                if (sqlConnection.State == ConnectionState.Open)
+                if (sqlConnection != null && sqlConnection.State == ConnectionState.Open)
                 {
                     sqlConnection.Close();
                 }
@@ -229,7 +229,7 @@ namespace Milestone.DB
             /* PostgreSQL */
             if (DatabaseType == "2")
             {
-                if (npgsqlConnection.State == ConnectionState.Open)
+                if (npgsqlConnection != null && npgsqlConnection.State == ConnectionState.Open)
                 {
                     npgsqlConnection.Close();
                 }
